@@ -1,0 +1,11 @@
+CREATE DATABASE IF NOT EXISTS lab;
+CREATE TABLE IF NOT EXISTS lab.users (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  email VARCHAR(255) NULL,
+  hashed_password VARCHAR(255) NULL,
+  created_at DATETIME NULL,
+  updated_at DATETIME NULL,
+  active BOOLEAN NULL
+);
+CREATE USER IF NOT EXISTS 'lab'@'localhost' IDENTIFIED BY 'lab';
+GRANT ALL PRIVILEGES ON lab.* TO 'lab'@'localhost';
